@@ -27,7 +27,7 @@ public class FireParticleControl : MonoBehaviour {
     void Update()
     {
         
-         // Outside the spraying branch this sum grows every frame without being reset.
+         particleCount = 0;
          for (int i = 0; i < particle.Length - 1; i++)
         {
             if (i != 2)

@@ -55,17 +55,18 @@ public class GameData : MonoBehaviour {
 
     /// <summary>
     /// Static coroutine, so it must be started with StartCoroutine on some MonoBehaviour. Past
-    /// level 20 it returns to the level picker.
+    /// level 20 it returns to the level picker; otherwise the loading scene loads "Level" + currentLevel.
     /// </summary>
     public static IEnumerator WaitAndLoadLevel(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
         if (currentLevel > 20)
         {
-            Application.LoadLevel("Chooselevel");
+            Application.LoadLevel("ChooseLevel");
         }
         else
         {
+            changeScene.changeSceneName = "Level" + currentLevel;
             Application.LoadLevel("LoadLevelScene");
         }
     }

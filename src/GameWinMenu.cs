@@ -39,15 +39,15 @@ public class GameWinMenu : MonoBehaviour {
 		Application.LoadLevel("StartSurface");
 	}
 	void SaveGrade(){
-		// This local hides the field. It counts stars from time only, while Start adds water to
-		// the score. With thresholds 20/10/5, 8 s and 100 water, the panel shows 3 stars and 1 is
-		// saved.
+		// This local hides the field. It counts stars from the same score as the panel: time plus
+		// water/5.
 		int showtime;
-		if(GameData.gameTime>=GameData.winGold){
+		float score = GameData.gameTime + (SprayControl.GetInstance().waterRemain)/5;
+		if(score>=GameData.winGold){
 			showtime=3;
-		}else if(GameData.gameTime>=GameData.winGilver){
+		}else if(score>=GameData.winGilver){
 			showtime=2;
-		}else if(GameData.gameTime>=GameData.winCopper){
+		}else if(score>=GameData.winCopper){
 			showtime=1;
 		}else{
 			showtime=0;

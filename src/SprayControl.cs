@@ -414,12 +414,11 @@ public class SprayControl : MonoBehaviour
 		int temEuler = ((int)sprayHorizontal.transform.localRotation.eulerAngles.z + 360) % 360;
 		if (temEuler > 180)
 		{
-			// Integer division drops the fraction of a second: 25 / 10 gives 2 seconds.
-			time = (360 - temEuler) / rotationSpeed;
+			time = (360 - temEuler) / (float)rotationSpeed;
 		}
 		else
 		{
-			time = temEuler / rotationSpeed;
+			time = temEuler / (float)rotationSpeed;
 		}
 		iTween.RotateTo(sprayHorizontal, iTween.Hash("rotation", new Vector3(0, 0, 0), "time", time, "easetype", "linear", "islocal", true));
 		yield return new WaitForSeconds(time);
