@@ -151,6 +151,9 @@ namespace UnityEngine {
 		public float rpm;
 	}
 
+	public class Collision {
+	}
+
 	public struct Ray {
 		public Vector3 origin;
 		public Vector3 direction;
