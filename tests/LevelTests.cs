@@ -207,6 +207,7 @@ public class LevelTests {
 		Assert.Equal(1.6f, win.starSound.pitch);
 		Assert.True(win.winSound.isPlaying);
 		Engine.Run(0.2f);
+		Assert.Equal(win.transform, win.s3.transform.parent);
 		Assert.Equal(1, win.s3.transform.localScale.x, 3);
 		Assert.Equal(1, win.nextButton.transform.localScale.x, 3);
 		win.nextButton.Click();

@@ -145,7 +145,6 @@ namespace UnityEngine {
 		public Collider collider { get { return owner.collider; } }
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
 		public GUITexture guiTexture { get { return owner.guiTexture; } }
-		public Camera camera { get { return owner.camera; } }
 	}
 
 	public class Behaviour : Component {
@@ -222,7 +221,6 @@ namespace UnityEngine {
 		}
 
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public void Rotate (float xAngle, float yAngle, float zAngle) {
 			localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);

@@ -86,13 +86,9 @@ namespace UnityEngine {
 	}
 
 	public class Texture2D : Texture {
-		public int width;
-		public int height;
 		public byte[] bytes;
 
 		public Texture2D (int width, int height, TextureFormat format, bool mipmap) {
-			this.width = width;
-			this.height = height;
 		}
 	}
 
