@@ -89,6 +89,11 @@ public class LevelTests {
 		main.changeViewButton.Click();
 		Assert.True(main.godCamera.enabled && main.godCamera.gameObject.active);
 		Assert.False(main.fistCamera.enabled || main.fistCamera.gameObject.active);
+		Transform god = main.godCamera.transform;
+		car.transform.position += new Vector3(0, 0, 1);
+		Engine.Frame();
+		Assert.Equal(0.9f, Vector3.Distance(god.position, car.godPoint.position), 3);
+		Assert.True(Vector3.Distance(god.rotation * new Vector3(0, 0, 1), (car.transform.position - god.position).normalized) < 0.001f);
 	}
 
 	[Fact]
