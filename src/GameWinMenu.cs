@@ -38,11 +38,9 @@ public class GameWinMenu : MonoBehaviour {
 	void LoadStartSuiface(){
 		Application.LoadLevel("StartSurface");
 	}
-	void SaveGrade(){
-		// This local hides the field. It counts stars from the same score as the panel: time plus
-		// water/5.
+	void SaveGrade(float score){
+		// This local hides the field. It counts stars from the score that the panel shows them from.
 		int showtime;
-		float score = GameData.gameTime + (SprayControl.GetInstance().waterRemain)/5;
 		if(score>=GameData.winGold){
 			showtime=3;
 		}else if(score>=GameData.winGilver){
@@ -107,7 +105,7 @@ public class GameWinMenu : MonoBehaviour {
 		}
 		// Another timer. With 0 stars the buttons show at once.
 		iTween.ScaleTo(gameObject,iTween.Hash("delay",showtime,"oncomplete","ShowButton"));
-		SaveGrade();
+		SaveGrade(score);
 	}
 	public void ShowButton(){
 		iTween.ScaleTo(nextButton.gameObject,iTween.Hash("time",0.2,"x",1,"y",1,"EaseType","easeOutBack"));
