@@ -104,12 +104,11 @@ namespace UnityEngine {
 	public class Collider : Component {
 		public Rigidbody attachedRigidbody {
 			get {
-				for(Transform t = transform; t != null; t = t.parent){
-					if(t.GetComponent<Rigidbody>() != null){
-						return t.GetComponent<Rigidbody>();
-					}
+				Rigidbody body = null;
+				for(Transform t = transform; t != null && body == null; t = t.parent){
+					body = t.GetComponent<Rigidbody>();
 				}
-				return null;
+				return body;
 			}
 		}
 
@@ -170,13 +169,11 @@ namespace UnityEngine {
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) {
 			hitInfo = new RaycastHit();
 			bool found = false;
-			foreach(GameObject go in Engine.objects.ToArray()){
-				foreach(Component c in go.components){
-					RaycastHit hit;
-					if(c is Collider && go.activeInHierarchy && Hit((Collider)c, origin, direction, distance, out hit) && (!found || hit.distance < hitInfo.distance)){
-						hitInfo = hit;
-						found = true;
-					}
+			foreach(Collider c in Engine.Colliders()){
+				RaycastHit hit;
+				if(Hit(c, origin, direction, distance, out hit) && (!found || hit.distance < hitInfo.distance)){
+					hitInfo = hit;
+					found = true;
 				}
 			}
 			return found;

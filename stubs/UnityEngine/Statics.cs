@@ -124,6 +124,7 @@ namespace UnityEngine {
 		}
 
 		internal static void Clear () {
+			touches = new Touch[0];
 			held.Clear();
 			downFrame.Clear();
 			upFrame.Clear();
