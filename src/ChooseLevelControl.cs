@@ -105,6 +105,8 @@ public class ChooseLevelControl : MonoBehaviour {
     void NextPage()
     {        
         dots[currentPage].gameObject.transform.localScale = Vector3.one;        
+        // A flick turns one page from the page the press started on, not the one the drag reached.
+        currentPage = Mathf.RoundToInt(-tempPos.x / pageInterval);
         // At the last page the index stays put, but the tween still runs, so the pager snaps back
         // to it.
         if (currentPage < pages.Length - 1)
@@ -118,6 +120,7 @@ public class ChooseLevelControl : MonoBehaviour {
     void PrePage()
     {                      
         dots[currentPage].gameObject.transform.localScale = Vector3.one;
+        currentPage = Mathf.RoundToInt(-tempPos.x / pageInterval);
         if (currentPage > 0)
         {
             currentPage--;

@@ -132,6 +132,8 @@ public class HelpControl : MonoBehaviour {
     void NextPage()
     {
         dots[currentPage].gameObject.transform.localScale=Vector3.one;
+        // A flick turns one page from the page the press started on, not the one the drag reached.
+        currentPage=Mathf.RoundToInt(-tempPos.x/pageInterval);
         // Clamped at the last page, but the tween still runs, so a flick past the end snaps back.
         if(currentPage<helpPages.Length-1)
         {
@@ -144,6 +146,7 @@ public class HelpControl : MonoBehaviour {
     void PrePage()
     {
         dots[currentPage].gameObject.transform.localScale=Vector3.one;
+        currentPage=Mathf.RoundToInt(-tempPos.x/pageInterval);
         if(currentPage>0)
         {
             currentPage--;

@@ -1,4 +1,5 @@
 // Menu scenes: start screen, first-run overlay, box, settings, level picker, level buttons, help.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -136,7 +137,7 @@ public class MenuTests {
 		Assert.Equal(-3.5f, GameObject.Find("Pages").transform.position.x, 3);
 		Assert.Equal(2f, GameObject.Find("Dot2").transform.localScale.x);
 		Assert.Equal(1f, GameObject.Find("Dot1").transform.localScale.x);
-		Flick(340, 400);
+		Flick(300, 400);
 		Assert.Equal(0f, GameObject.Find("Pages").transform.position.x, 3);
 		Assert.Equal(2f, GameObject.Find("Dot1").transform.localScale.x);
 		Game.Find<tk2dUIItem>("BackButton").Click();
@@ -178,9 +179,12 @@ public class MenuTests {
 		Engine.Run(1);
 		Assert.True(peak > 1.09f && link.localScale.x < peak - 0.04f);
 		Assert.True(GameObject.Find("Title2").renderer.enabled);
-		Flick(400, 340);
+		Flick(400, 300);
 		Assert.True(GameObject.Find("Title2").renderer.enabled);
-		Flick(400, 340);
+		Assert.Equal(-3.5f, GameObject.Find("HelpPages").transform.position.x, 3);
+		Assert.Equal(new float[] { 1, 2, 1 }, new[] { "Dot1", "Dot2", "Dot3" }.Select(d => GameObject.Find(d).transform.localScale.x));
+		Flick(400, 300);
+		Assert.Equal(-7f, GameObject.Find("HelpPages").transform.position.x, 3);
 		Assert.True(GameObject.Find("Title1").renderer.enabled);
 		Assert.False(GameObject.Find("Title2").renderer.enabled);
 		link.GetComponent<tk2dUIItem>().Click();
