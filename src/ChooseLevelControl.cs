@@ -133,7 +133,7 @@ public class ChooseLevelControl : MonoBehaviour {
     {
         for (int i = 0; i < pages.Length; i++ )
         {
-            iTween.ScaleTo(pages[i], new Vector3(scale,scale,scale), 0.2f);
+            iTween.ScaleTo(pages[i], new Vector3(scale,scale,scale), time);
         }
     }
 

@@ -21,7 +21,6 @@ public class DisplayWidgetsControl : MonoBehaviour {
     }
     void Start()
     {
-        PlayerPrefs.SetInt("Display", -1);
         if (PlayerPrefs.GetInt("Display", -1) == 1)
         {
             Destroy(gameObject);        

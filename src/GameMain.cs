@@ -239,7 +239,7 @@ public class GameMain : MonoBehaviour{
 			
 				distance += Vector3.Distance(SprayControl.GetInstance().gameObject.transform.position,listFireGameObject[i].transform.position);
 			}
-			distance = distance/listFireGameObject.Length;	
+			distance = listFireGameObject.Length>0 ? distance/listFireGameObject.Length : 0;	
 			
 			//判断范围
 			if((int)distance>SprayControl.GetInstance().range){

@@ -67,7 +67,7 @@ public class PanCtrl : MonoBehaviour
             for (int i = 0; i < Input.touchCount; i++)
             {
                 touch = Input.GetTouch(i);
-                if (touch.phase == TouchPhase.Ended && touch.fingerId == fId)
+                if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && touch.fingerId == fId)
                 {
                     isTouch = false;
                     sprite.color = new Color(1f, 1f, 1f, 0.6f);

@@ -49,7 +49,7 @@ public class StopMenu : MonoBehaviour
 	public void Show()
 	{
 		gameObject.active = true;
-		transform.localScale = new Vector3(1,1,1);
+		transform.localScale = new Vector3(0,0,1);
 		
 		GameData.isStop = true;
 		

@@ -53,6 +53,7 @@ public class houseadnew : UIButtonColor
 		bannerurl = arr[1].ToString();
 		www = new WWW(arr[2].ToString());
 		
+		Destroy(bannerimg);
 		// The texture size set here is replaced by the size of the downloaded image.
 		bannerimg = new Texture2D(300, 250, TextureFormat.DXT1, false);
 		yield return www;

@@ -88,6 +88,8 @@ public class MenuTests {
 		button.Click();
 		Engine.Frame();
 		Assert.Null(GameObject.Find("DisplayWidgetsControl"));
+		Reload("StartSurface");
+		Assert.Null(GameObject.Find("DisplayWidgetsControl"));
 	}
 
 	[Fact]
