@@ -13,7 +13,7 @@ public class GameData : MonoBehaviour {
     public static bool isOnBgm = true;
     public static float soundValue = 1;
     public static float bgmValue = 1;    
-    public static bool isDebugVersioin = false;
+    public static bool isDebugVersion = false;
     public static  bool isPC = true;
     public static float gameTime = 30;
     public static GameObject loadingPlayerPrefs;
@@ -23,7 +23,7 @@ public class GameData : MonoBehaviour {
     public static int winCopper = 5;
     public static int currentLevel = 1;
     public static int totalLevel = 20;
-    public static bool isEnglisgVersion = true;
+    public static bool isEnglishVersion = true;
     public static int finishGameCount = 0;
     public static int showadsdeada = 0;
     public static int showadsa = 3;//3

@@ -161,7 +161,7 @@ public class GameMain : MonoBehaviour{
 	}
 
 	//按下油门
-	void OnGasDown(tk2dButton soure){
+	void OnGasDown(tk2dButton source){
 		
 		gasButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
 		
@@ -182,7 +182,7 @@ public class GameMain : MonoBehaviour{
 		}
 	}
 	//松开油门
-	void OnGasUp(tk2dButton soure){
+	void OnGasUp(tk2dButton source){
 		gasButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
 
 		carTarget.wfr.motorTorque =0;
@@ -190,14 +190,14 @@ public class GameMain : MonoBehaviour{
 	}
 	
 	//按下刹车
-	void OnBreakDown(tk2dButton soure){
+	void OnBreakDown(tk2dButton source){
 		// Update also reads the value 100 as the signal to light the tail lights, so both places
 		// must change together.
 		carTarget.nowCarBreakToque=100;
 		breakeButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
 	}
 	//松开刹车
-	void OnBreakUp(tk2dButton soure){
+	void OnBreakUp(tk2dButton source){
 		// On release the brake goes back to the car's resting torque, which Update applies
 		// whenever there is no throttle.
 		carTarget.nowCarBreakToque=carTarget.carBreakToque;

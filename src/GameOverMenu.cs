@@ -25,10 +25,10 @@ public class GameOverMenu : MonoBehaviour {
 	// Use this for initialization
 		void Start () {
 			transform.localScale = new Vector3(0,0,1); 
-			retryButton.OnClick +=OnReSet;
+			retryButton.OnClick +=OnReset;
 		}
 		
-		void OnReSet(){
+		void OnReset(){
 			Debug.Log("restart");
 			GameData.InstantiateLoading();
 			StartCoroutine(GameData.WaitAndLoadLevel(1));

@@ -35,7 +35,7 @@ public class GameWinMenu : MonoBehaviour {
 	void LoadChooseLevel(){
 		Application.LoadLevel("ChooseLevel");
 	}
-	void LoadStartSuiface(){
+	void LoadStartSurface(){
 		Application.LoadLevel("StartSurface");
 	}
 	void SaveGrade(float score){
@@ -50,7 +50,7 @@ public class GameWinMenu : MonoBehaviour {
 		}else{
 			showtime=0;
 		}
-		if(GameData.isDebugVersioin){
+		if(GameData.isDebugVersion){
 			// Only a better result is written. The -1 default means even 0 stars is stored on the
 			// first clear. Debug builds keep separate keys.
 			if(showtime>PlayerPrefs.GetInt("DebugLevel"+GameData.currentLevel,-1)){

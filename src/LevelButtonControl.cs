@@ -21,7 +21,7 @@ public class LevelButtonControl : MonoBehaviour {
         // there throws.
         level=System.Convert.ToInt32(button.name.Substring(7));
 
-        if(GameData.isDebugVersioin)
+        if(GameData.isDebugVersion)
         {
             // Debug builds read grades under separate keys.
             grade=PlayerPrefs.GetInt("DebugLevel"+level.ToString(),-1);
@@ -77,7 +77,7 @@ public class LevelButtonControl : MonoBehaviour {
         }
 
         // Debug builds unlock every level.
-        if(GameData.isDebugVersioin)
+        if(GameData.isDebugVersion)
         {
             SetButtonEnable(true);
         }

@@ -89,12 +89,12 @@ public class StartSurfaceControl : MonoBehaviour
 		}
 		if (Application.systemLanguage == SystemLanguage.English)
 		{
-			GameData.isEnglisgVersion = true;
+			GameData.isEnglishVersion = true;
 		}
 		else 
 		{
 			// Both branches set the English flag, so it is always true.
-			GameData.isEnglisgVersion = true;
+			GameData.isEnglishVersion = true;
 		}
 	
 		float soundValue = 2f;

@@ -8,7 +8,7 @@ using Xunit;
 public static class Game {
 	public static void Load (string scene) {
 		Engine.Reset();
-		GameData.isStop = GameData.isGameOver = GameData.isWin = GameData.isSprayState = GameData.isDebugVersioin = false;
+		GameData.isStop = GameData.isGameOver = GameData.isWin = GameData.isSprayState = GameData.isDebugVersion = false;
 		GameData.isOnSound = GameData.isOnBgm = GameData.isPC = true;
 		GameData.soundValue = GameData.bgmValue = 1;
 		GameData.currentLevel = 1;

@@ -203,7 +203,7 @@ public class MenuTests {
 		PlayerPrefs.SetInt("Level1", 0);
 		Reload("ChooseLevel");
 		Assert.True(Level(2).lockLevel.renderer.enabled);
-		GameData.isDebugVersioin = true;
+		GameData.isDebugVersion = true;
 		PlayerPrefs.SetInt("DebugLevel2", 3);
 		Reload("ChooseLevel");
 		Assert.False(Level(20).lockLevel.renderer.enabled);
