@@ -13,7 +13,7 @@ public class ChooseLevelControl : MonoBehaviour {
     public GameObject loadingPlayerPrefs;
     public float pageInterval = 3.5f;    
     private int currentPage = 0;
-    private float deltaTime = 0.05f;    
+    private float pressTime = 0.05f;    
     private int interval = 100;
     private Vector3 begin;    
     private Vector3 tempPos;
@@ -56,7 +56,7 @@ public class ChooseLevelControl : MonoBehaviour {
             tempPos = pagesParent.transform.position;
             isTouch = true;
             // Resets the press timer so the quick-swipe check measures only this press.
-            deltaTime = 0;
+            pressTime = 0;
         }
 
         if (isTouch)
@@ -69,7 +69,7 @@ public class ChooseLevelControl : MonoBehaviour {
             currentPage = GetCurrentPage();
             dots[currentPage].gameObject.transform.localScale = new Vector3(2, 2, 2);
             
-            deltaTime += Time.deltaTime;
+            pressTime += Time.deltaTime;
         }
 
         if (Input.GetMouseButtonUp(0))
@@ -77,7 +77,7 @@ public class ChooseLevelControl : MonoBehaviour {
             isTouch = false;
             // A release within 0.3 s that moved more than 0.5 world units flips one page. A
             // rightward (positive) drag goes back a page. Shorter drags snap back.
-            if (deltaTime <= 0.3f)
+            if (pressTime <= 0.3f)
             {
                  float distance = Camera.main.ScreenToWorldPoint(Input.mousePosition).x - begin.x;
                  if (distance > 0.5f)

@@ -167,12 +167,12 @@ public class GameMain : MonoBehaviour{
 		
 		// TierodButton acts as the gear lever: on drives forward, off flips the torque sign. With
 		// maxMoto 300, reverse gives -300.
-		int k = 1;
+		int direction = 1;
 		if(!TierodButton.IsOn){
-			k = -1;
+			direction = -1;
 		}
-		carTarget.wfr.motorTorque = k*carTarget.maxMoto;
-		carTarget.wfl.motorTorque = k*carTarget.maxMoto;
+		carTarget.wfr.motorTorque = direction*carTarget.maxMoto;
+		carTarget.wfl.motorTorque = direction*carTarget.maxMoto;
 			
 		// The flag keeps each press from restarting the engine sound. Update clears it once the
 		// sound has faded out.

@@ -16,7 +16,7 @@ public class HelpControl : MonoBehaviour {
 
     private bool isTouch;
     private int currentPage;
-    private float deltaTime;
+    private float pressTime;
     private Vector3 begin;
     private Vector3 tempPos;
     public static bool scaleFlag=false;
@@ -60,7 +60,7 @@ public class HelpControl : MonoBehaviour {
             begin=Camera.main.ScreenToWorldPoint(Input.mousePosition);
             tempPos=pagesParent.transform.position;
             isTouch=true;
-            deltaTime=0;
+            pressTime=0;
         }
         
         if(isTouch)
@@ -73,14 +73,14 @@ public class HelpControl : MonoBehaviour {
             dots[currentPage].gameObject.transform.localScale=Vector3.one;
             currentPage=GetCurrentPage();
             dots[currentPage].gameObject.transform.localScale=new Vector3(2,2,2);
-            deltaTime+=Time.deltaTime;
+            pressTime+=Time.deltaTime;
         }
         if(Input.GetMouseButtonUp(0))
         {
             isTouch=false;
             // A release within 0.3 s counts as a flick. More than 0.5 world units right goes back
             // a page and more than 0.5 left goes forward; anything else snaps to the nearest page.
-            if(deltaTime<=0.3f)
+            if(pressTime<=0.3f)
             {
                 float x=Camera.main.ScreenToWorldPoint(Input.mousePosition).x-begin.x;
                 if(x>0.5f)
@@ -175,17 +175,17 @@ public class HelpControl : MonoBehaviour {
     /// </summary>
     int GetCurrentPage()
     {
-        float _minDistance=Mathf.Abs(helpPages[0].transform.position.x);
-        int m_Index=0;
+        float minDistance=Mathf.Abs(helpPages[0].transform.position.x);
+        int minDistancePage=0;
         for(int i=1;i<helpPages.Length;i++)
         {
-            if(_minDistance>Mathf.Abs(helpPages[i].transform.position.x))
+            if(minDistance>Mathf.Abs(helpPages[i].transform.position.x))
             {
-                m_Index=i;
-                _minDistance=Mathf.Abs(helpPages[i].transform.position.x);
+                minDistancePage=i;
+                minDistance=Mathf.Abs(helpPages[i].transform.position.x);
             }
         }
-        return m_Index;
+        return minDistancePage;
     }
 
     void OpenUrl()

@@ -16,7 +16,7 @@ public class PanCtrl : MonoBehaviour
     public Camera UIcamera;
     private bool isTouch;
     private int fId;
-    private int fint=-1;
+    private int fingerIndex=-1;
     private Touch nowTouch;
     private tk2dSprite sprite;
     public tk2dSprite dotSprite;
@@ -57,7 +57,7 @@ public class PanCtrl : MonoBehaviour
                     cPoint.Set(nowTouch.position.x,nowTouch.position.y);
                     cPoint -= panCenter;
                     sPoint = cPoint;
-                    fint=i;
+                    fingerIndex=i;
                     break;
                 }
             }

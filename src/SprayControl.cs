@@ -31,7 +31,7 @@ public class SprayControl : MonoBehaviour
 	/// <summary>
 	/// 储存喷水碰撞盒的原始位置
 	/// </summary>
-	private Vector3 temPosition;
+	private Vector3 colliderStartPosition;
 	/// <summary>
 	/// 水
 	/// </summary>
@@ -118,7 +118,7 @@ public class SprayControl : MonoBehaviour
 		gameMainScript = GameObject.FindGameObjectWithTag("Main").GetComponent<GameMain>();
 		joyRocker = gameMainScript.joyRocker;
 		// Local position of the spray collider, read once before anything moves it.
-		temPosition = sprayingCollider.gameObject.transform.localPosition;
+		colliderStartPosition = sprayingCollider.gameObject.transform.localPosition;
 	}
 
 

@@ -131,29 +131,29 @@ public class StartSurfaceControl : MonoBehaviour
 
 	IEnumerator ShowMovie()
 	{
-		float m_time = 1.5f;
+		float time = 1.5f;
 		// Each button flies in from lower right, and buttons further down the list start further
 		// away.
 		iTween.MoveFrom(b_Help.gameObject, new Vector3(
 			b_Help.gameObject.transform.localPosition.x + 0.5f
 			, b_Help.gameObject.transform.localPosition.y - 1f
 			, b_Help.gameObject.transform.localPosition.z)
-		                                                    , m_time);
+		                                                    , time);
 		iTween.MoveFrom(b_Setting.gameObject, new Vector3(
 			b_Setting.gameObject.transform.localPosition.x + 1f
 			, b_Setting.gameObject.transform.localPosition.y - 2f
 			, b_Setting.gameObject.transform.localPosition.z)
-		                ,m_time);
+		                ,time);
 		iTween.MoveFrom(b_MoreGame.gameObject, new Vector3(
 			b_MoreGame.gameObject.transform.localPosition.x + 1.5f
 			, b_MoreGame.gameObject.transform.localPosition.y - 3f
 			, b_MoreGame.gameObject.transform.localPosition.z)
-		                ,m_time);
+		                ,time);
 		iTween.MoveFrom(b_StartGame.gameObject, new Vector3(
 			b_StartGame.gameObject.transform.localPosition.x + 2f
 			, b_StartGame.gameObject.transform.localPosition.y - 4f
 			, b_StartGame.gameObject.transform.localPosition.z)
-		                ,m_time);
+		                ,time);
 		yield return new WaitForSeconds(0f);
 	}
 	

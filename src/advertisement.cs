@@ -69,7 +69,7 @@ public class advertisement : MonoBehaviour {
 			// Each frame this holds starts another coroutine that removes the banner after 8
 			// seconds.
 			if(GetDeviceDefaultOrientation() == 0){
-				StartCoroutine(MyLoadLevel(8.0f));
+				StartCoroutine(DestroyBannerLater(8.0f));
 			}
 		}
 	}
@@ -80,7 +80,7 @@ public class advertisement : MonoBehaviour {
 		AdmobAd.Instance().LoadInterstitialAd ();
 	}
 
-	IEnumerator MyLoadLevel(float delay) {
+	IEnumerator DestroyBannerLater(float delay) {
 		yield return new WaitForSeconds(delay);
 		AdmobAd.Instance().DestroyBannerAd();
 	}
