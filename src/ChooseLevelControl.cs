@@ -41,12 +41,9 @@ public class ChooseLevelControl : MonoBehaviour {
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            if (Application.platform == RuntimePlatform.Android)
+            if (Input.GetKeyUp(KeyCode.Escape))
             {
-                if (Input.GetKeyUp(KeyCode.Escape))
-                {
-                    Application.LoadLevel("StartSurface");
-                }
+                Application.LoadLevel("StartSurface");
             }
         }
 

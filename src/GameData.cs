@@ -55,12 +55,12 @@ public class GameData : MonoBehaviour {
 
     /// <summary>
     /// Static coroutine, so it must be started with StartCoroutine on some MonoBehaviour. Past
-    /// level 20 it returns to the level picker; otherwise the loading scene loads "Level" + currentLevel.
+    /// totalLevel it returns to the level picker; otherwise the loading scene loads "Level" + currentLevel.
     /// </summary>
     public static IEnumerator WaitAndLoadLevel(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
-        if (currentLevel > 20)
+        if (currentLevel > totalLevel)
         {
             Application.LoadLevel("ChooseLevel");
         }

@@ -439,7 +439,7 @@ public class GameMain : MonoBehaviour{
 			
 		}else{//喷水时
 			
-			sprayButton.enabled = base.enabled;
+			sprayButton.enabled = enabled;
 			
 			//隐藏驾驶座上的东西
 			

@@ -97,10 +97,9 @@ public class StartSurfaceControl : MonoBehaviour
 			GameData.isEnglishVersion = true;
 		}
 	
-		float soundValue = 2f;
 		// A stored value above 1.001 means sound is on. The default 2 turns sound on when nothing
 		// has been saved, and the working volume is then fixed at 1.
-		soundValue = PlayerPrefs.GetFloat("SoundValue", 2f);
+		float soundValue = PlayerPrefs.GetFloat("SoundValue", 2f);
 		if (soundValue > 1.001f)
 		{
 			GameData.isOnSound = true;
@@ -110,8 +109,7 @@ public class StartSurfaceControl : MonoBehaviour
 			GameData.isOnSound = false;
 		}
 		GameData.soundValue = 1f;
-		float bgmValue = 2f;
-		bgmValue = PlayerPrefs.GetFloat("BgmValue", 2f);
+		float bgmValue = PlayerPrefs.GetFloat("BgmValue", 2f);
 		if (bgmValue > 1.001f)
 		{
 			GameData.isOnBgm = true;

@@ -68,7 +68,7 @@ public class advertisement : MonoBehaviour {
 		if(loadtype == 0){
 			// Each frame this holds starts another coroutine that removes the banner after 8
 			// seconds.
-			if(GetDeviceDefaultOrientation() == 0){
+			if(GetDeviceDefaultOrientation() == PORTRAIT){
 				StartCoroutine(DestroyBannerLater(8.0f));
 			}
 		}

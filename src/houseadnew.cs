@@ -50,8 +50,8 @@ public class houseadnew : UIButtonColor
 			yield break;
 		}
 
-		bannerurl = arr[1].ToString();
-		www = new WWW(arr[2].ToString());
+		bannerurl = arr[1];
+		www = new WWW(arr[2]);
 		
 		Destroy(bannerimg);
 		// The texture size set here is replaced by the size of the downloaded image.
@@ -59,10 +59,8 @@ public class houseadnew : UIButtonColor
 		yield return www;
 		www.LoadImageIntoTexture(bannerimg);
 		print("start " + Screen.width);
-		float ratioscale = 1.0f;
 		newObjectWidth = bwidth;
 		newObjectHeight = bheight;
-		Vector3 scale = new Vector3(Screen.width / 800, Screen.height / 600, 1);
 		loadedinfo = true;
 		print("loadbanner");
 		this.gameObject.GetComponent<UITexture>().mainTexture = bannerimg;
